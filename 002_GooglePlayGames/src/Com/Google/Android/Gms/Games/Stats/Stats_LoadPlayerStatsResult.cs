@@ -1,0 +1,10 @@
+/*
+ * Result of loadPlayerStats, carrying both the status and the PlayerStats.
+ */
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result
+    {
+        PlayerStats getPlayerStats();
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * Explicit values keep each member's number fixed even if the members are reordered.
+ */
+namespace GooglePlayGames.BasicApi
+{
+    public enum Gravity
+    {
+        TOP = 48,
+        BOTTOM = 80,
+        LEFT = 3,
+        RIGHT = 5,
+        CENTER_HORIZONTAL = 1
+    }
+}

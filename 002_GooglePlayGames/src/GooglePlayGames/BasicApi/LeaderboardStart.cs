@@ -1,0 +1,11 @@
+/*
+ * TopScores is 1 and PlayerCentered is 2, so 0 names no member.
+ */
+namespace GooglePlayGames.BasicApi
+{
+    public enum LeaderboardStart
+    {
+        TopScores = 1,
+        PlayerCentered
+    }
+}
