@@ -171,8 +171,10 @@ public static class MainScene
         gm.g_background = background;
         gm.g_fever_background = feverBackground;
 
-        // ---- the canvas ----
+        // ---- the canvas, under the camera whose clips fade it ----
+        var camAni = new GameObject("UISelCamera").AddComponent<Animation>();
         var canvasGo = new GameObject("UICanvas", typeof(RectTransform));
+        canvasGo.transform.SetParent(camAni.transform, false);
         var canvas = canvasGo.AddComponent<Canvas>();
         ((RectTransform)canvasGo.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
         canvasGo.AddComponent<TransEff>();
@@ -185,9 +187,11 @@ public static class MainScene
         for (int i = 0; i < ui.s_skillIcon.Length; i++) ui.s_skillIcon[i] = new Sprite { name = "skill" + i };
 
         // Intro.
-        var camAni = new GameObject("UISelCamera").AddComponent<Animation>();
         camAni.AddClip(Clip("intro_camera", 2), "intro_camera");
-        camAni.AddClip(Clip("intro_camera_touchstart", 1), "intro_camera_touchstart");
+        var touchStart = Clip("intro_camera_touchstart", 1);
+        touchStart.AddFloatKey(1, "UICanvas", typeof(TransEff), "alpha", 1);
+        touchStart.AddFloatKey(1, "UICanvas/g_Main", typeof(TransEff), "alpha", 1);
+        camAni.AddClip(touchStart, "intro_camera_touchstart");
         ui.Ani_UISelCamera = camAni;
         ui.g_GUI3 = UI("g_GUI3", c);
         Label("TouchToStart", ui.g_GUI3.transform, "", "STR_UI_TouchToStart");

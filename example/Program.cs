@@ -39,6 +39,7 @@ public static class Program
         Engine.RegisterScene("main", MainScene.Build);
         Engine.RegisterScene("guide", GuideScene.Build);
         Engine.Load(scene);
+        Engine.Step();
     }
 
     static void Framework(string text)

@@ -20,10 +20,15 @@ namespace UnityEngine
         public float length;
         public bool loop;
         internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
-        internal readonly List<(float time, string path, bool active)> keys = new List<(float, string, bool)>();
+        internal readonly List<(float time, string path, Action<GameObject> apply)> keys = new List<(float, string, Action<GameObject>)>();
         public void AddEvent(AnimationEvent evt) { events.Add(evt); }
         /// <summary>Keys the active state of the animated object or of a child at a path below it, as a clip's curve can.</summary>
-        public void AddActiveKey(float time, string path, bool active) { keys.Add((time, path, active)); }
+        public void AddActiveKey(float time, string path, bool active) { keys.Add((time, path, go => go.SetActive(active))); }
+        /// <summary>Keys a float field of a component on the animated object or below it, as a clip's curve can.</summary>
+        public void AddFloatKey(float time, string path, Type component, string field, float value)
+        {
+            keys.Add((time, path, go => component.GetField(field).SetValue(go.GetComponent(component), value)));
+        }
 
         internal void Fire(GameObject owner, float from, float to)
         {
@@ -33,7 +38,7 @@ namespace UnityEngine
                 if (k.time > from + 1e-4f && k.time <= to + 1e-4f)
                 {
                     var t = k.path == "" ? owner.transform : owner.transform.Find(k.path);
-                    if (t != null) t.gameObject.SetActive(k.active);
+                    if (t != null) k.apply(t.gameObject);
                 }
         }
     }

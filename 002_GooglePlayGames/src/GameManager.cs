@@ -226,13 +226,12 @@ public class GameManager : MonoBehaviour
         {
             if (!b_focusPass)
             {
-                b_focusPass = false;
-
                 if (mSTATE == STATE._PLAY)
                 {
                     UIManager.I().Btn_Pause.onClick.Invoke();
                 }
             }
+            b_focusPass = false;
         }
     }
     void Update()

@@ -58,12 +58,12 @@ public class HomePanel : MonoBehaviour
             {
                 Social.localUser.Authenticate((bool success) => {
                     // report score
-                    Social.ReportScore(UserData.I().bestScore, "LEADERBOARD_ID_PLACEHOLDER"
+                    Social.ReportScore(UserData.I().bestScore, GPGSIds.leaderboard_best_score
                         , (bool result) => {
                             if (result)
                             {
                                 Debug.Log("Successfully reported achievement progress");
-                                GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
+                                GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGSIds.leaderboard_best_score);
                             }
                             else
                             {
@@ -74,12 +74,12 @@ public class HomePanel : MonoBehaviour
             }
             else
             {
-                 Social.ReportScore(UserData.I().bestScore, "LEADERBOARD_ID_PLACEHOLDER"
+                 Social.ReportScore(UserData.I().bestScore, GPGSIds.leaderboard_best_score
                         , (bool result) => {
                             if (result)
                             {
                                 Debug.Log("Successfully reported achievement progress");
-                                GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
+                                GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGSIds.leaderboard_best_score);
                             }
                             else
                             {

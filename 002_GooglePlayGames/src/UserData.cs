@@ -146,7 +146,7 @@ public class UserData : MonoBehaviour
         PlayGamesPlatform.Activate();
         Social.localUser.Authenticate((bool success) => {
             print("google Login " + success);
-            Social.ReportScore(UserData.I().bestScore, "YOUR_LEADERBOARD_ID", (bool result) => {
+            Social.ReportScore(UserData.I().bestScore, GPGSIds.leaderboard_best_score, (bool result) => {
             });
         });
     }
