@@ -1,5 +1,5 @@
 /*
- * Stand-in for the AdMob plugin. LoadAd raises OnAdLoaded; Show raises OnAdOpening, and a
+ * Stand-in for the AdMob plugin. LoadAd raises OnAdLoaded (OnAdFailedToLoad while NoFill is set); Show raises OnAdOpening, and a
  * full-screen ad closes after Zena2d.AdSeconds with (rewarded video) OnAdRewarded, then OnAdClosed.
  * Hide and Destroy only hide. The event-argument types are declarations.
  */
@@ -44,7 +44,14 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        protected void Loaded() { OnAdLoaded?.Invoke(this, EventArgs.Empty); }
+        /// <summary>The network has no ad to give, so loads fail (the host's switch; off at each start).</summary>
+        public static bool NoFill;
+
+        protected void Loaded()
+        {
+            if (NoFill) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no fill" });
+            else OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
         protected void ShowFullScreen(Action rewarded)
         {
             Debug.Log("AdMob: showing " + GetType().Name);

@@ -1,8 +1,9 @@
 /*
  * Stand-in for the Tapjoy plugin. ApiBindingAndroid.Install connects (IsConnected,
  * OnConnectSuccess) and then asks the project's TapjoyRuntimeCallbacks subclass for the Fyber
- * user id. TrackEvent prints the event. A placement's RequestContent raises OnRequestSuccess and
- * OnContentReady; ShowContent raises OnContentShow, and OnContentDismiss after Zena2d.AdSeconds.
+ * user id. TrackEvent prints the event. A placement's RequestContent raises, on the next frame,
+ * OnRequestSuccess and OnContentReady (OnRequestFailure while NoFill is set); ShowContent raises
+ * OnContentShow, and OnContentDismiss after Zena2d.AdSeconds.
  * UnityDependency keeps the scene delegates it is given and prints each scene event.
  */
 using System;
@@ -46,10 +47,18 @@ namespace TapjoyUnity
         public static TJPlacement CreatePlacement(string placementName) { return new TJPlacement(placementName); }
         public string GetName() { return name; }
 
+        /// <summary>The network has no ad to give, so requests fail (the host's switch; off at each start).</summary>
+        public static bool NoFill;
+
+        /// <summary>Answers on the next frame, as a network request would.</summary>
         public void RequestContent()
         {
-            OnRequestSuccess?.Invoke(this);
-            OnContentReady?.Invoke(this);
+            Engine.After(0, () =>
+            {
+                if (NoFill) { OnRequestFailure?.Invoke(this, "no fill"); return; }
+                OnRequestSuccess?.Invoke(this);
+                OnContentReady?.Invoke(this);
+            });
         }
 
         public void ShowContent()

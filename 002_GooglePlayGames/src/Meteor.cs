@@ -262,10 +262,10 @@ public class Meteor : MonoBehaviour
                 if (abilityVollyActive == false)
                 {
                     GameManager.I().combo = 0;
+                    GameManager.I().feverCombo = 0;
                     UIManager.I().ViewFeverGauge(0);
                 }
 
-                GameManager.I().feverCombo = 0;
 
                 GameManager.I().BrokenEff(this);
                 UIManager.I().g_Combo.SetActive(false);
