@@ -109,24 +109,12 @@ public static class MainScene
             planets.mList.Add(p);
         }
 
-        // The home's and the select screen's 3D parts.
+        // The home's 3D part.
         var homeGUI2 = Obj("HomeGUI2", null, false);
         var homePlanet = Obj("t_Planet", homeGUI2.transform);
         homePlanet.transform.localPosition = new Vector3(0, 9, 0);
         var rotationDeco = Obj("RotationDeco", homeGUI2.transform, false);
 
-        var selectGUI2 = Obj("SelectGUI2", null, false);
-        var planetTurn = Obj("planetTurn", selectGUI2.transform);
-        for (int i = 1; i <= planetCount; i++)
-        {
-            var slot = Obj("PlanetSlot" + i, planetTurn.transform);
-            var pp = slot.AddComponent<planetParent>();
-            pp.num = i;
-            pp.g_Base = slot;
-            pp.gList.Add(Obj("Model", slot.transform));
-        }
-        var bPlanet = Obj("g_Bplanet", selectGUI2.transform);
-        var selectedPlanet = Obj("g_SelectedPlanet", selectGUI2.transform, false);
 
         // The game field and the prefabs the pool copies.
         var background = Obj("g_background", null);
@@ -242,6 +230,17 @@ public static class MainScene
         var sel = UI("g_MainSelect", main, false).AddComponent<SelectPanel>();
         ui.g_MainSelect = sel.gameObject;
         var s1 = sel.transform;
+        // The planet carousel: one slot per planet, turned by the scroll area.
+        var selectGUI2 = Obj("SelectGUI2", s1, false);
+        var planetTurn = Obj("planetTurn", selectGUI2.transform);
+        for (int i = 1; i <= planetCount; i++)
+        {
+            var slot = Obj("PlanetSlot" + i, planetTurn.transform);
+            var pp = slot.AddComponent<planetParent>();
+            pp.num = i;
+            pp.g_Base = slot;
+            pp.gList.Add(Obj("Model", slot.transform));
+        }
         sel.t_ADNum = Label("t_ADNum", s1);
         sel.BtnRechargeADNum = Btn("BtnRechargeADNum", s1);
         sel.t_PlanetName = Label("t_PlanetName", s1);
@@ -264,8 +263,8 @@ public static class MainScene
         sel.Btn_ScrollRect = Btn("Btn_ScrollRect", s1);
         sel.g_Icon_Lock = UI("g_Icon_Lock", s1);
         sel.planetTurn = planetTurn.transform;
-        sel.g_Bplanet = bPlanet;
-        sel.g_SelectedPlanet = selectedPlanet;
+        sel.g_Bplanet = Obj("g_Bplanet", selectGUI2.transform);
+        sel.g_SelectedPlanet = Obj("g_SelectedPlanet", selectGUI2.transform, false);
         sel.ScrollRate = 0.3f;
         sel.ScrollSpeedRate = 0.01f;
         sel.ScrollSpeedMinusRate = 5;
