@@ -8,11 +8,10 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum KeyCode { None = 0, Escape = 27 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }

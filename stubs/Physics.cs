@@ -38,8 +38,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public static class LayerMask
@@ -74,7 +72,7 @@ namespace UnityEngine
                 float hit = t - (float)Math.Sqrt(r * r - d2);
                 if (hit < 0 || hit >= best) continue;
                 best = hit;
-                hitInfo = new RaycastHit { collider = c, distance = hit, point = ray.origin + ray.direction * hit };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -47,7 +47,7 @@ namespace UnityEngine
         public static int height { get { return 1920; } }
     }
 
-    public enum SystemLanguage { English = 10, Korean = 23, Unknown = 42 }
+    public enum SystemLanguage { English = 10, Korean = 23 }
 
     public static class Application
     {
@@ -96,8 +96,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 
@@ -123,7 +121,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
