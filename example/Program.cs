@@ -61,14 +61,14 @@ public static class Program
         {
             switch (w[0])
             {
-                case "wait": Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); return null;
-                case "tap": Press(new Vector2(float.Parse(w[1]), float.Parse(w[2])), null, null); return null;
+                case "wait": Engine.Run(Number(w[1])); return null;
+                case "tap": Press(new Vector2(Number(w[1]), Number(w[2])), null, null); return null;
                 case "click":
                     var button = Find<Button>(w[1], out string error);
                     if (button == null) return error;
                     Press(UIPress, button.gameObject, button.onClick.Invoke);
                     return null;
-                case "drag": return Drag(w[1], float.Parse(w[2]), float.Parse(w[3]));
+                case "drag": return Drag(w[1], Number(w[2]), Number(w[3]));
                 case "back":
                     Engine.KeyDown(KeyCode.Escape); Engine.Step();
                     Engine.KeyUp(KeyCode.Escape); Engine.Step();
@@ -83,6 +83,8 @@ public static class Program
             return "bad command: " + line;
         }
     }
+
+    static float Number(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
     /// <summary>A press of one frame and its release on the next; `onPress` runs as the press is handled.</summary>
     static void Press(Vector2 position, GameObject ui, Action onPress)
