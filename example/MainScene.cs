@@ -51,9 +51,9 @@ public static class MainScene
 
     static Image Img(string name, Transform parent, bool active = true) { return UI(name, parent, active).AddComponent<Image>(); }
 
-    static AnimationClip Clip(string name, float length, bool loop = false)
+    static AnimationClip Clip(string name, float length)
     {
-        return new AnimationClip { name = name, length = length, loop = loop };
+        return new AnimationClip { name = name, length = length };
     }
 
     static Animator AnimatorWith(GameObject go, params AnimationClip[] states)

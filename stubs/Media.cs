@@ -1,7 +1,8 @@
 /*
- * Stand-in for the Unity engine's Animation, Animator and audio. Clips have the length, events and
- * active-state keys the scene gives them (a clip the scene does not name lasts 0 s); events call the
- * named method on the object's scripts. Nothing is drawn or heard.
+ * Stand-in for the Unity engine's Animation, Animator and audio. Clips play once, with the length,
+ * events and keys (an object's active state, a component's float) the scene gives them; a clip the
+ * scene does not name lasts 0 s. Events call the named method on the object's scripts. Nothing is
+ * drawn or heard.
  */
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
-        public bool loop;
         internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         internal readonly List<(float time, string path, Action<GameObject> apply)> keys = new List<(float, string, Action<GameObject>)>();
         public void AddEvent(AnimationEvent evt) { events.Add(evt); }
@@ -59,12 +59,6 @@ namespace UnityEngine
             float from = fresh ? -1 : time;
             fresh = false;
             time += dt;
-            if (c.loop && c.length > 0)
-            {
-                c.Fire(owner, from, Math.Min(time, c.length));
-                if (time >= c.length) { time -= c.length; c.Fire(owner, -1, time); }
-                return;
-            }
             c.Fire(owner, from, time);
             if (time >= c.length - 1e-4f && clip == c) clip = null;
         }
