@@ -308,42 +308,35 @@ public static class MainScene
 
         ui.mAddSkill = UI("mAddSkill", popup, false).AddComponent<AddSkill>();
 
+        // The windows that offer an ad, or a yes, with a No and an X beside it.
+        (Button, Button, Button) Choice(Component w, string yes, string yesID)
+        {
+            return (Btn(yes, w.transform, yesID), Btn("BtnNo", w.transform, "STR_UI_No"), Btn("BtnCloseX", w.transform));
+        }
         var getGold = Win<GetGoldAD>("mGetGoldAD", popup, "STR_UI_GetGoldAD");
         ui.mGetGoldAD = getGold;
         getGold.t_GetPrice = Label("t_GetPrice", getGold.transform);
-        getGold.BtnViewAD = Btn("BtnViewAD", getGold.transform, "STR_UI_WatchAD");
-        getGold.BtnNo = Btn("BtnNo", getGold.transform, "STR_UI_No");
-        getGold.BtnCloseX = Btn("BtnCloseX", getGold.transform);
+        (getGold.BtnViewAD, getGold.BtnNo, getGold.BtnCloseX) = Choice(getGold, "BtnViewAD", "STR_UI_WatchAD");
 
         var lackAD = Win<LackADPoint>("mLackADPoint", popup, "STR_UI_LackADPoint");
         ui.mLackADPoint = lackAD;
-        lackAD.BtnViewAD = Btn("BtnViewAD", lackAD.transform, "STR_UI_WatchAD");
-        lackAD.BtnNo = Btn("BtnNo", lackAD.transform, "STR_UI_No");
-        lackAD.BtnCloseX = Btn("BtnCloseX", lackAD.transform);
+        (lackAD.BtnViewAD, lackAD.BtnNo, lackAD.BtnCloseX) = Choice(lackAD, "BtnViewAD", "STR_UI_WatchAD");
 
         var lackGold = Win<LackGold>("mLackGold", popup, "STR_UI_LackGold");
         ui.mLackGold = lackGold;
         lackGold.t_GetPrice = Label("t_GetPrice", lackGold.transform);
-        lackGold.BtnViewAD = Btn("BtnViewAD", lackGold.transform, "STR_UI_WatchAD");
-        lackGold.BtnNo = Btn("BtnNo", lackGold.transform, "STR_UI_No");
-        lackGold.BtnCloseX = Btn("BtnCloseX", lackGold.transform);
+        (lackGold.BtnViewAD, lackGold.BtnNo, lackGold.BtnCloseX) = Choice(lackGold, "BtnViewAD", "STR_UI_WatchAD");
 
         var quit = Win<GameQuit>("mGameQuit", popup, "STR_UI_GameQuit");
         ui.mGameQuit = quit;
-        quit.BtnYes = Btn("BtnYes", quit.transform, "STR_UI_Yes");
-        quit.BtnNo = Btn("BtnNo", quit.transform, "STR_UI_No");
-        quit.BtnCloseX = Btn("BtnCloseX", quit.transform);
+        (quit.BtnYes, quit.BtnNo, quit.BtnCloseX) = Choice(quit, "BtnYes", "STR_UI_Yes");
 
         YesNoWin YesNo(string name, string titleID, bool withNo = true)
         {
             var w = Win<YesNoWin>(name, popup, titleID);
             w.text_content = Label("text_content", w.transform);
-            w.BtnYes = Btn("BtnYes", w.transform, "STR_UI_Yes");
-            if (withNo)
-            {
-                w.BtnNo = Btn("BtnNo", w.transform, "STR_UI_No");
-                w.BtnCloseX = Btn("BtnCloseX", w.transform);
-            }
+            if (withNo) (w.BtnYes, w.BtnNo, w.BtnCloseX) = Choice(w, "BtnYes", "STR_UI_Yes");
+            else w.BtnYes = Btn("BtnYes", w.transform, "STR_UI_Yes");
             return w;
         }
         ui.mScoreStartWin = YesNo("mScoreStartWin", "STR_UI_ScoreStart");
