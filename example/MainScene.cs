@@ -175,7 +175,8 @@ public static class MainScene
         for (int i = 0; i < ui.s_skillIcon.Length; i++) ui.s_skillIcon[i] = new Sprite { name = "skill" + i };
 
         // Intro.
-        camAni.AddClip(Clip("intro_camera", 2), "intro_camera");
+        camAni.clip = Clip("intro_camera", 2);                  // the default clip: it plays at start
+        camAni.AddClip(camAni.clip, "intro_camera");
         var touchStart = Clip("intro_camera_touchstart", 1);
         touchStart.AddFloatKey(1, "UICanvas", typeof(TransEff), "alpha", 1);
         touchStart.AddFloatKey(1, "UICanvas/g_Main", typeof(TransEff), "alpha", 1);

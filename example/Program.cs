@@ -86,11 +86,10 @@ public static class Program
 
     static float Number(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
-    /// <summary>A press of one frame and its release on the next; `onPress` runs as the press is handled.</summary>
+    /// <summary>A press of one frame and its release on the next; `onPress` runs within the press's frame.</summary>
     static void Press(Vector2 position, GameObject ui, Action onPress)
     {
-        Engine.Press(position, ui);
-        if (onPress != null) Guard(onPress);
+        Engine.Press(position, ui, onPress);
         Engine.Step();
         Engine.Release();
         Engine.Step();
@@ -112,12 +111,6 @@ public static class Program
         Engine.Release();
         Engine.Run(1);
         return null;
-    }
-
-    static void Guard(Action action)
-    {
-        try { action(); }
-        catch (Exception e) { Engine.Errors.Add(e); Console.Error.WriteLine(e); }
     }
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }

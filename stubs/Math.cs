@@ -121,7 +121,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random(1);
+        static System.Random rng = new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>An int from min up to, not including, max.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

@@ -67,12 +67,15 @@ namespace UnityEngine
     public class Animation : Behaviour, IAdvance
     {
         public AnimationClip clip;
+        /// <summary>Plays the default clip when the object is enabled, as the engine's Animation does.</summary>
+        public bool playAutomatically = true;
         [SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
         [NonSerialized] ClipPlayer player = new ClipPlayer();
 
         public void AddClip(AnimationClip clip, string newName) { clip.name = newName; clips.Add(clip); }
         AnimationClip Named(string name) { return clips.FirstOrDefault(c => c.name == name) ?? new AnimationClip { name = name }; }
 
+        void OnEnable() { if (playAutomatically) Play(); }
         public bool Play() { if (clip == null) return false; player.Start(clip, 0); return true; }
         public bool Play(string animation) { player.Start(Named(animation), 0); return true; }
         public void Stop() { player.clip = null; }

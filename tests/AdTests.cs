@@ -34,7 +34,7 @@ public class AdTests
 
     static void WaitFor(Func<bool> done)
     {
-        for (int i = 0; i < 60 && !done(); i++) World.Wait(1);
+        for (int i = 0; i < 60 * 30 && !done(); i++) World.Wait(1f / 30);    // a frame at a time: what shows is clicked at once
         Assert.True(done());
     }
 

@@ -84,7 +84,7 @@ public class PlayTests
     // ---- the jobs ----
 
     [Fact]
-    public void StartReadsSavedProgressPlaysTheMainMusicAndATapShowsTheHomeOfTheCurrentPlanet()
+    public void StartReadsSavedProgressPlaysTheMainMusicAndATapAfterTheIntroCameraShowsTheHomeOfTheCurrentPlanet()
     {
         World.Start(() =>
         {
@@ -99,6 +99,8 @@ public class PlayTests
         Assert.Equal(new[] { 1, 3 }, u.getPlanet);
         Assert.Equal((D.mDEnvironment["basicPlanetPoint"] + 2 * D.mDEnvironment["planetPointPerPlanet"]).ToString(), UI.mMainTopPanel.t_PlanetPointValue.text);
         Assert.True(Music("BGM_main"));
+        Assert.True(Shown(UI.g_GUI3));
+        World.Do("tap 540 960");                               // the intro camera still plays: no end
         Assert.True(Shown(UI.g_GUI3));
 
         World.PastIntro();

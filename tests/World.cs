@@ -56,8 +56,8 @@ public static class World
         Do("tap " + (int)Math.Round(v.x * UnityEngine.Screen.width) + " " + (int)Math.Round(v.y * UnityEngine.Screen.height));
     }
 
-    /// <summary>Ends the intro with a tap, as a player does first.</summary>
-    public static void PastIntro() { Do("tap 540 960"); }
+    /// <summary>Ends the intro with a tap once the intro camera has played, as a player does first.</summary>
+    public static void PastIntro() { Wait(2); Do("tap 540 960"); }
 
     /// <summary>Starts a game from the home through the normal ready window.</summary>
     public static void StartGame()
