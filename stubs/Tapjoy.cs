@@ -3,7 +3,7 @@
  * OnConnectSuccess) and then asks the project's TapjoyRuntimeCallbacks subclass for the Fyber
  * user id. TrackEvent prints the event. A placement's RequestContent raises, on the next frame,
  * OnRequestSuccess and OnContentReady (OnRequestFailure while NoFill is set); ShowContent raises
- * OnContentShow, and OnContentDismiss after Zena2d.AdSeconds.
+ * OnContentShow, and OnVideoComplete and OnContentDismiss after Zena2d.AdSeconds.
  * UnityDependency keeps the scene delegates it is given and prints each scene event.
  */
 using System;
@@ -39,6 +39,7 @@ namespace TapjoyUnity
         public static event Action<TJPlacement> OnContentReady;
         public static event Action<TJPlacement> OnContentShow;
         public static event Action<TJPlacement> OnContentDismiss;
+        public static event Action<TJPlacement> OnVideoComplete;
         public static event Action<TJPlacement, TJActionRequest, string> OnPurchaseRequest;
         public static event Action<TJPlacement, TJActionRequest, string, int> OnRewardRequest;
 
@@ -65,13 +66,17 @@ namespace TapjoyUnity
         {
             Debug.Log("Tapjoy: showing " + name);
             OnContentShow?.Invoke(this);
-            Engine.After(com.rhaon.aos_zena2d_sdk.Zena2d.AdSeconds, () => OnContentDismiss?.Invoke(this));
+            Engine.After(com.rhaon.aos_zena2d_sdk.Zena2d.AdSeconds, () =>
+            {
+                OnVideoComplete?.Invoke(this);
+                OnContentDismiss?.Invoke(this);
+            });
         }
 
         internal static void ClearHandlers()
         {
             OnRequestSuccess = null; OnRequestFailure = null; OnContentReady = null; OnContentShow = null;
-            OnContentDismiss = null; OnPurchaseRequest = null; OnRewardRequest = null;
+            OnContentDismiss = null; OnVideoComplete = null; OnPurchaseRequest = null; OnRewardRequest = null;
         }
     }
 }

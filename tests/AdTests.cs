@@ -80,6 +80,11 @@ public class AdTests
         World.Click("BtnOption");
         Assert.True(UI.mOption.gameObject.activeInHierarchy);
         Assert.Contains("Zena2d: point window shown", Log(() => World.Click("mOption/BtnADSetting")));
+
+        AdControll.I().BannerHide();
+        AdControll.I().BannerLoad();    // Zena2d's banner is taken: AdMob's
+        AdControll.I().BannerHide();
+        Assert.Contains("AdMob: banner shown", Log(() => AdControll.I().BannerShow()));
     }
 
     [Fact]
@@ -231,6 +236,7 @@ public class AdTests
         var bgm = SoundManager.I().soundDic[SoundManager.Sound._BGM_main];
         Assert.Equal(0f, Time.timeScale);
         Assert.DoesNotContain(sources, s => s.isPlaying);
+        foreach (var s in sources) SoundManager.I().Play(SoundManager.Sound._ui_basic);   // clicks take no paused source
         World.Wait(PastAd);
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains(sources, s => s.isPlaying && s.clip == bgm);
@@ -348,8 +354,11 @@ public class AdTests
         string log = Log(() =>
         {
             AdControll.I().RewardBasedVideoShow(() => runs++);
+            World.Wait(0.25f);
             AdControll.I().RewardBasedVideoShow(() => runs++); // Zena2d's video is taken, AdMob has none: Tapjoy's
             TJPlacement.NoFill = true;
+            World.Wait(0.5f);
+            Assert.Equal(0, runs);  // not before the videos end
             World.Wait(PastAd);
         });
         Assert.Contains("Tapjoy: showing Rewarded Video", log);

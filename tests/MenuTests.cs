@@ -216,6 +216,12 @@ public class MenuTests
         World.Click("mYesNoWin/BtnYes");
         Assert.Equal(2, UserData.I().nowPlanet);
         Assert.Equal(DAbilityInfo.TYPE._None, UserData.I().mBonusAbility);
+
+        bool again = false;     // a Yes that asks again keeps the new question's Yes
+        UI.mYesNoWin.Birth("a", () => UI.mYesNoWin.Birth("b", () => again = true));
+        World.Click("mYesNoWin/BtnYes");
+        World.Click("mYesNoWin/BtnYes");
+        Assert.True(again);
     }
 
     [Fact]
@@ -420,6 +426,24 @@ public class MenuTests
         }
         Assert.Equal(0, UserData.I().gold);                    // back on a question is No
         Assert.Equal(DataManager.LANGUAGE._ENG, DataManager.I().mLANGUAGE);
+    }
+
+    [Fact]
+    public void TheTapThatEndsTheIntroFadesInTheCanvasHiddenWindowsTooAndOnlyAlphaSetsItsTextsAlpha()
+    {
+        World.Start();
+        var hidden = UI.mOption.GetComponentInChildren<UnityEngine.UI.Text>(true);
+        World.PastIntro();
+        Assert.True(hidden.color.a < 0.5f);
+        World.Wait(1.5f);
+        Assert.Equal(1f, hidden.color.a, 3);
+
+        var text = new GameObject("OnlyAlpha", typeof(RectTransform)).AddComponent<UnityEngine.UI.Text>();
+        var only = text.gameObject.AddComponent<OnlyAlpha>();
+        World.Wait(0.1f);
+        only.alpha = 0.5f;
+        World.Wait(0.1f);
+        Assert.Equal(0.5f, text.color.a);
     }
 
     [Fact]

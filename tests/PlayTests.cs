@@ -372,6 +372,15 @@ public class PlayTests
         Assert.Equal((Cap + 1, Point(Cap - 1) + 2 * Point(Cap), "3"), (GM.combo, GM.score, UI.t_Gold.text));
         Assert.Equal((Cap + 1).ToString(), UI.t_Combo[1].text);
         Assert.Equal(1, UI.t_Combo.Count(x => x.gameObject.activeSelf));
+
+        for (int i = 0; i < 2; i++)     // each miss shows the combo miss for a second
+        {
+            Chance(P1(A._MissDefense), false);
+            Miss();
+            Assert.True(Shown(UI.g_ComboMiss));
+            World.Wait(1.2f);
+            Assert.False(Shown(UI.g_Combo));
+        }
     }
 
     [Fact]

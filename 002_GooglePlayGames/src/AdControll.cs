@@ -108,6 +108,7 @@ public class AdControll : MonoBehaviour
         TJPlacement.OnContentReady += HandlePlacementContentReady;
         TJPlacement.OnContentShow += HandlePlacementContentShow;
         TJPlacement.OnContentDismiss += HandlePlacementContentDismiss;
+        TJPlacement.OnVideoComplete += HandlePlacementVideoComplete;
 
         // All purchase requests must be responded to.
         TJPlacement.OnPurchaseRequest += HandleOnPurchaseRequest;
@@ -148,6 +149,10 @@ public class AdControll : MonoBehaviour
             return;
         }
         else {
+            if (mBannerView != null)
+            {
+                mBannerView.Destroy();
+            }
             mBannerView = new BannerView(adBannerId, AdSize.SmartBanner, AdPosition.Bottom);
             mBannerView.OnAdLoaded += HandleOnAdLoaded;
             mBannerView.OnAdFailedToLoad += HandleOnAdFailedToLoad;
@@ -285,6 +290,10 @@ public class AdControll : MonoBehaviour
         {
             client.CreateAd(Product.BANNER);
             b_Zena2BannerShowing = true;
+        }
+        else if (!b_Zena2BannerShowing && b_AmobBannerShowing)
+        {
+            mBannerView.Show();
         }
 
     }
@@ -516,9 +525,17 @@ public class AdControll : MonoBehaviour
     public void HandlePlacementContentShow(TJPlacement placement)
     {
         Debug.Log("C#: HandlePlacementContentShow" + placement.GetName());
-        b_RewardBasedVideoAdAction = true;
         OnAdStart();
         
+    }
+
+    // Triggered when the video has played to its end.
+    public void HandlePlacementVideoComplete(TJPlacement placement)
+    {
+        if (placement == mRewardedVideoPlacement)
+        {
+            b_RewardBasedVideoAdAction = true;
+        }
     }
 
     // Triggered when the ad has closed.

@@ -31,6 +31,7 @@ public class DComboPointInfo
             int combo;
 			
 			combo = NodeTemp["combo"].AsInt;
+			tdata.combo = combo;
 			tdata.point = NodeTemp["point"].AsInt;
 			tdata.pointWhenFeverMode = NodeTemp["pointWhenFeverMode"].AsInt;
 			mData.Add(combo, tdata);

@@ -17,7 +17,7 @@ public class OnlyAlpha : MonoBehaviour
 
     void Update()
     {
-         if (alpha == text.color.a)
+         if (alpha != text.color.a)
             text.color = new Color(text.color.r, text.color.g, text.color.b, alpha);
     }
 }

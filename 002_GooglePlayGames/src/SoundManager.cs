@@ -99,7 +99,7 @@ public class SoundManager : MonoBehaviour
         
         int audioSourceIndex = 0;
         if (mAudioSource.Count == 0) MakeAudioSource();
-        while (mAudioSource[audioSourceIndex].isPlaying)
+        while (mAudioSource[audioSourceIndex].isPlaying || pauseList.Contains(mAudioSource[audioSourceIndex]))
         {
             audioSourceIndex++;
             if (audioSourceIndex >= mAudioSource.Count)
@@ -158,5 +158,6 @@ public class SoundManager : MonoBehaviour
             print(pauseList[n].clip.name);
             pauseList[n].Play();
         }
+        pauseList.Clear();
     }
 }

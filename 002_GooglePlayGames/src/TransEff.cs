@@ -157,7 +157,7 @@ public class TransEff : MonoBehaviour
 				img.color = new Color(img.color.r, img.color.g, img.color.b, mAlpha * dic[img]);
 			}
 		}
-		tArr = transform.gameObject.GetComponentsInChildren<Text>();
+		tArr = transform.gameObject.GetComponentsInChildren<Text>(true);
 		if ( tArr != null) 
 		{
 			foreach (Text text in tArr)

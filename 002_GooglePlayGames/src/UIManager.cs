@@ -63,6 +63,7 @@ public class UIManager : MonoBehaviour
 			g_ComboMiss.SetActive(true);
 			g_Combo.transform.GetChild(0).gameObject.SetActive(false);
 			// On a miss the combo display hides itself after one second.
+			comboTime = 0;
 			StartCoroutine(EComboEffOff());
 		}
 		g_Combo.SetActive (true);

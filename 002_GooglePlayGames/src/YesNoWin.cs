@@ -2,7 +2,7 @@
  * Shows a yes/no dialog inside a parent panel and puts the parent back to the visibility it had
  * before the dialog opened. Birth records whether the parent was active, turns both on and stores
  * the Yes callback. Start wires the buttons so that each one closes the dialog and plays a UI
- * sound, but only Yes runs the callback, once, and then clears it. Birth does nothing while the
+ * sound, but only Yes clears the callback and then runs it, once. Birth does nothing while the
  * dialog is already showing, so a second request cannot replace the callback that is waiting.
  */
 using UnityEngine;
@@ -31,8 +31,9 @@ public class YesNoWin : MonoBehaviour
                 Close();
                 if (actionYes != null)
                 {
-                    actionYes();
+                    UnityAction action = actionYes;
                     actionYes = null;
+                    action();
                 }
 
 
