@@ -23,10 +23,10 @@ public class AdControll : MonoBehaviour
 
     Client client;
 
-    bool b_Zena2BannerShowing = false;
-    bool b_DalrotoBannerLoaded = false;
-    bool b_DalrotoInterstitialLoaded = false;
-    bool b_DalrotoRewardBasedVideoLoaded = false;
+    bool b_Zena2dBannerShowing = false;
+    bool b_Zena2dBannerLoaded = false;
+    bool b_Zena2dInterstitialLoaded = false;
+    bool b_Zena2dRewardBasedVideoLoaded = false;
 
     private string appId = "YOUR_ADMOB_APP_ID";
 
@@ -38,14 +38,14 @@ public class AdControll : MonoBehaviour
 
     private string adRewardBasedVideoId = "YOUR_ADMOB_REWARDED_VIDEO_ID";
 
-    private string adDalrotoBannerId = "YOUR_ZENA2D_BANNER_ID";
+    private string adZena2dBannerId = "YOUR_ZENA2D_BANNER_ID";
 
-    private string adDalrotoInterstitialId = "YOUR_ZENA2D_INTERSTITIAL_ID";
+    private string adZena2dInterstitialId = "YOUR_ZENA2D_INTERSTITIAL_ID";
     
-    private string adDalrotoRewardBasedVideoId = "YOUR_ZENA2D_REWARDED_VIDEO_ID";
+    private string adZena2dRewardBasedVideoId = "YOUR_ZENA2D_REWARDED_VIDEO_ID";
 
     bool b_BannerShow;
-    bool b_AmobBannerShowing = false;
+    bool b_AdmobBannerShowing = false;
 
     bool b_SoundOn = false;
     bool b_SoundOff = false;
@@ -53,8 +53,8 @@ public class AdControll : MonoBehaviour
     bool b_RewardBasedVideoAdAction;
     System.Action RewardBasedVideoAdAction;
 
-    List<System.Object> AmobReTry = new List<System.Object>();
-    float AmobReTryTime;
+    List<System.Object> AdmobRetrySenders = new List<System.Object>();
+    float AdmobRetryTime;
     public bool b_Interstitial;
     private static AdControll _instance;
     public static AdControll I()
@@ -139,13 +139,13 @@ public class AdControll : MonoBehaviour
         {
             mBannerView.Hide();
         }
-        if (b_Zena2BannerShowing) {
+        if (b_Zena2dBannerShowing) {
             return;
         }
         if (client != null && client.IsReadyAd(Product.BANNER))
         {
             client.CreateAd(Product.BANNER);
-            b_Zena2BannerShowing = true;
+            b_Zena2dBannerShowing = true;
             return;
         }
         else {
@@ -170,7 +170,7 @@ public class AdControll : MonoBehaviour
         print("InterstitialLoad");
 
         if (!client.IsReadyAd(Product.INTERSTITIAL)) {
-            client.ReadyAd(Product.INTERSTITIAL, adDalrotoInterstitialId);
+            client.ReadyAd(Product.INTERSTITIAL, adZena2dInterstitialId);
         }
 
         if (mInterstitialAd == null)
@@ -191,7 +191,7 @@ public class AdControll : MonoBehaviour
     {
 
         if (!client.IsReadyAd(Product.VIDEO)) {
-            client.ReadyAd(Product.VIDEO, adDalrotoRewardBasedVideoId);
+            client.ReadyAd(Product.VIDEO, adZena2dRewardBasedVideoId);
         }
         if (mRewardBasedVideoAd == null)
         {
@@ -246,14 +246,14 @@ public class AdControll : MonoBehaviour
             }
         }
 
-        if (AmobReTry.Count > 0)
+        if (AdmobRetrySenders.Count > 0)
         {
-            AmobReTryTime += Time.deltaTime;
-            if (AmobReTryTime > 30)
+            AdmobRetryTime += Time.deltaTime;
+            if (AdmobRetryTime > 30)
             {
-                AmobReTryTime = 0;
-                TryDelay(AmobReTry[0]);
-                AmobReTry.Remove(AmobReTry[0]);
+                AdmobRetryTime = 0;
+                TryDelay(AdmobRetrySenders[0]);
+                AdmobRetrySenders.Remove(AdmobRetrySenders[0]);
             }
         }
     }
@@ -286,12 +286,12 @@ public class AdControll : MonoBehaviour
     public void BannerShow()
     {
         b_BannerShow = true;
-        if (client.IsReadyAd(Product.BANNER) && !b_Zena2BannerShowing)
+        if (client.IsReadyAd(Product.BANNER) && !b_Zena2dBannerShowing)
         {
             client.CreateAd(Product.BANNER);
-            b_Zena2BannerShowing = true;
+            b_Zena2dBannerShowing = true;
         }
-        else if (!b_Zena2BannerShowing && b_AmobBannerShowing)
+        else if (!b_Zena2dBannerShowing && b_AdmobBannerShowing)
         {
             mBannerView.Show();
         }
@@ -301,14 +301,14 @@ public class AdControll : MonoBehaviour
     {
         print("Hide");
         b_BannerShow = false;
-        if (b_Zena2BannerShowing)
+        if (b_Zena2dBannerShowing)
         {
             client.RemoveBanner();
-            b_Zena2BannerShowing = false;
+            b_Zena2dBannerShowing = false;
         }
-        else if (b_AmobBannerShowing)
+        else if (b_AdmobBannerShowing)
         {
-            print("AmobBannerHide");
+            print("AdmobBannerHide");
             if (mBannerView != null)
             {
                 mBannerView.Hide();
@@ -351,7 +351,7 @@ public class AdControll : MonoBehaviour
             Util.forciblyPlay(UIManager.I().g_NoAdWin, "AutoCloseWin");
         }
     }
-    public bool IsRewardBasedVide() {
+    public bool IsRewardBasedVideo() {
         if (client.IsReadyAd(Product.VIDEO) || b_RewardBasedVideoLoaded || b_RewardedVideoPlacementLoaded)
             return true;
         else
@@ -365,7 +365,7 @@ public class AdControll : MonoBehaviour
         if (sender == mBannerView)
         {
             b_BannerLoaded = true;
-            b_AmobBannerShowing = true;
+            b_AdmobBannerShowing = true;
             if (b_BannerShow)
             {
                 mBannerView.Show();
@@ -387,8 +387,8 @@ public class AdControll : MonoBehaviour
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         print(sender + " HandleFailedToReceiveAd event received with message: " + args.Message);
-        AmobReTry.Add(sender);
-        AmobReTryTime = 0;
+        AdmobRetrySenders.Add(sender);
+        AdmobRetryTime = 0;
     }
     public void HandleOnAdOpened(object sender, System.EventArgs args)
     {
@@ -421,7 +421,7 @@ public class AdControll : MonoBehaviour
         print("HandleAdClosed event received " + sender);
         if (sender == mBannerView)
         {
-            b_AmobBannerShowing = false;
+            b_AdmobBannerShowing = false;
             mBannerView.Destroy();
             BannerLoad();
         }
@@ -584,7 +584,7 @@ public class AdControll : MonoBehaviour
     public void OnInit(bool isInit)
     {
         Debug.Log("OnInit : " + isInit);
-        client.ReadyAd(Product.BANNER, adDalrotoBannerId);
+        client.ReadyAd(Product.BANNER, adZena2dBannerId);
     }
     public void OnSuccess(string product, string action, string message)
     {
@@ -598,13 +598,13 @@ public class AdControll : MonoBehaviour
     {
         Debug.Log("OnError : " + product + " : " + action + " : " + message);
         if (product == (int)Product.BANNER) {
-            b_DalrotoBannerLoaded = false;
+            b_Zena2dBannerLoaded = false;
         }
         else if (product == (int)Product.INTERSTITIAL) {
-            b_DalrotoInterstitialLoaded = false;
+            b_Zena2dInterstitialLoaded = false;
         }
         else if (product == (int)Product.VIDEO) {
-            b_DalrotoRewardBasedVideoLoaded = false;
+            b_Zena2dRewardBasedVideoLoaded = false;
         }
     }
     public void OnReward(string product, string reward, int count)
@@ -616,15 +616,15 @@ public class AdControll : MonoBehaviour
         Debug.Log("OnReady : " + product + " : " + success + " : " + message);
         if (product == (int)Product.BANNER)
         {
-            b_DalrotoBannerLoaded = true;
+            b_Zena2dBannerLoaded = true;
         }
         else if (product == (int)Product.INTERSTITIAL)
         {
-            b_DalrotoInterstitialLoaded = true;
+            b_Zena2dInterstitialLoaded = true;
         }
         else if (product == (int)Product.VIDEO)
         {
-            b_DalrotoRewardBasedVideoLoaded = true;
+            b_Zena2dRewardBasedVideoLoaded = true;
         }
     }
     public void OnCreate(int product, bool success, string message)
@@ -652,16 +652,16 @@ public class AdControll : MonoBehaviour
         Debug.Log("OnClose : " + product + " : " + medID);
         if (product == (int)Product.BANNER)
         {
-            b_DalrotoBannerLoaded = false;
-            b_Zena2BannerShowing = false;
+            b_Zena2dBannerLoaded = false;
+            b_Zena2dBannerShowing = false;
         }
         else if (product == (int)Product.INTERSTITIAL)
         {
-            b_DalrotoInterstitialLoaded = false;
+            b_Zena2dInterstitialLoaded = false;
         }
         else if (product == (int)Product.VIDEO)
         {
-            b_DalrotoRewardBasedVideoLoaded = false;
+            b_Zena2dRewardBasedVideoLoaded = false;
         }
         if (product != (int)Product.BANNER)
         {

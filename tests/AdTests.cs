@@ -74,7 +74,7 @@ public class AdTests
         Assert.Contains("C#: HandlePlacementRequestSuccessRewarded Video", log);
         Assert.Contains("C#: HandlePlacementRequestSuccessInterstitial Video", log);
         Assert.True(Tapjoy.IsConnected);
-        Assert.True(AdControll.I().IsRewardBasedVide());
+        Assert.True(AdControll.I().IsRewardBasedVideo());
 
         World.PastIntro();
         World.Click("BtnOption");
