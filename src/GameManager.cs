@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
         }
         else if (mSTATE == STATE._PLAY)
         {
-            if(b_Fever)     //bounsmode
+            if(b_Fever)     //bonus mode
             {
                 feverTime += Time.deltaTime;
                 if(feverTime <= DataManager.I().mDEnvironment["feverModeDuration"])
@@ -274,7 +274,7 @@ public class GameManager : MonoBehaviour
 
                     g_background.SetActive(true);
                     g_fever_background.SetActive(false);
-                    AllBounsBreakMeteor();
+                    AllBonusBreakMeteor();
                     SoundManager.I().Stop(true);
                     SoundManager.I().Play(SoundManager.Sound._BGM_gamePlay, true);
                 }
@@ -486,7 +486,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    void AllBounsBreakMeteor()
+    void AllBonusBreakMeteor()
     {
         Meteor[] m = FindObjectsOfType<Meteor>();
         for (int i = 0; i < m.Length; ++i)

@@ -30,7 +30,7 @@ public class Meteor : MonoBehaviour
 
     Vector3 moveDir = Vector3.zero;
 
-    bool b_bounsAni;
+    bool b_bonusAni;
 
     private void Awake()
     {
@@ -64,7 +64,7 @@ public class Meteor : MonoBehaviour
         {
             speed = Random.Range(DataManager.I().mDEnvironment["bonusMeteorMinSpeed"], DataManager.I().mDEnvironment["bonusMeteorMaxSpeed"]);
             mTransform.localScale = Vector3.one * Random.Range(DataManager.I().mDEnvironment["bonusMeteorMinSize"], DataManager.I().mDEnvironment["bonusMeteorMaxSize"]);
-            b_bounsAni = false;
+            b_bonusAni = false;
         }
         else
         {
@@ -109,10 +109,10 @@ public class Meteor : MonoBehaviour
 
             if (mTYPE == TYPE._BOUNS)
             {
-                if (b_bounsAni == false && Vector3.Distance(mTransform.position, GameManager.I().targetPlanet) < 2f)
+                if (b_bonusAni == false && Vector3.Distance(mTransform.position, GameManager.I().targetPlanet) < 2f)
                 {
                     gameObject.GetComponent<Animation>().Play();
-                    b_bounsAni = true;
+                    b_bonusAni = true;
                 }
             }
             else
@@ -243,10 +243,10 @@ public class Meteor : MonoBehaviour
                     UIManager.I().SetHeart(--GameManager.I().nowHeart);
 
                 // 연타방벽 스킬보유, 발동 체크
-                bool abilityVollyActive = false;
+                bool comboDefence = false;
                 if (GameManager.I().Ability(DAbilityInfo.TYPE._ComboDefense) && Random.Range(0f, 100f) <= DataManager.I().mDAbilityInfo[DAbilityInfo.TYPE._ComboDefense].parameter1)
                 {
-                    abilityVollyActive = true;
+                    comboDefence = true;
                     UIManager.I().mInGameMsg.Birth(InGameMsg.TYPE._ActiveSkill, DAbilityInfo.TYPE._ComboDefense);
                 }
 
@@ -259,7 +259,7 @@ public class Meteor : MonoBehaviour
                     return;
                 }
 
-                if (abilityVollyActive == false)
+                if (comboDefence == false)
                 {
                     GameManager.I().combo = 0;
                     GameManager.I().feverCombo = 0;

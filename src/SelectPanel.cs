@@ -28,7 +28,7 @@ public class SelectPanel : MonoBehaviour {
 	public Text t_Skill2Explain;
 
 	private int sel;
-	private float selAngel = 12;
+	private float selAngle = 12;
 
 	private List <Transform> t_planet = new List<Transform> ();
 	private int turnNum = 10;
@@ -60,7 +60,7 @@ public class SelectPanel : MonoBehaviour {
 
 	void Awake () {
 
-		selAngel = 360f / planetTurn.childCount;
+		selAngle = 360f / planetTurn.childCount;
 
 		BtnBuyAd.onClick.AddListener (() => {
 			if (DataManager.I ().mDPlanetInfo [sel].needAdCount <= UserData.I ().ADPoint) {
@@ -251,17 +251,17 @@ public class SelectPanel : MonoBehaviour {
 					b_AutoScroll = false;
 
 					//움직인 각도를 행성 간격 각도로 나눈 나머지 
-					float x = planetTurn.localEulerAngles.y % (selAngel);
+					float x = planetTurn.localEulerAngles.y % (selAngle);
 					b_TurnScroll = true;
-					if (Mathf.Abs (x) > selAngel / 2) {
-						turnSpeed = selAngel - x;
+					if (Mathf.Abs (x) > selAngle / 2) {
+						turnSpeed = selAngle - x;
 					} else {
 						turnSpeed = -x;
 					}
 					b_TurnScroll = true;
 					turnNum = 10;
 
-					sel = (Mathf.RoundToInt ((planetTurn.localEulerAngles.y + turnSpeed) / selAngel) + 1) % planetTurn.childCount;
+					sel = (Mathf.RoundToInt ((planetTurn.localEulerAngles.y + turnSpeed) / selAngle) + 1) % planetTurn.childCount;
 					if (sel == 0) {
 						sel = planetTurn.childCount;
 					}
@@ -284,7 +284,7 @@ public class SelectPanel : MonoBehaviour {
 	}
 
 	void SetPos(){
-		planetTurn.localEulerAngles = new Vector3 (0, selAngel * (sel - 1), 0);
+		planetTurn.localEulerAngles = new Vector3 (0, selAngle * (sel - 1), 0);
 	}
 
 	//행성을 선택
