@@ -49,7 +49,7 @@ public class HomePanel : MonoBehaviour
         });
 
         BtnSpeechBubble.onClick.AddListener(delegate {
-            UIManager.I().mScoreStartWin.Birth(new UnityAction(()=>SpeechBubble()));
+            UIManager.I().mScoreStartWin.Birth(SpeechBubble);
             SoundManager.I().Play(SoundManager.Sound._ui_basic);
         });  
 
@@ -102,7 +102,7 @@ public class HomePanel : MonoBehaviour
 
     void SpeechBubble()
     {
-        AdControll.I().RewardBasedVideoShow(new System.Action(() => AdGameStart10000()));
+        AdControll.I().RewardBasedVideoShow(AdGameStart10000);
     }
 
     void AdGameStart10000()

@@ -14,7 +14,7 @@ public class LackGold : MonoBehaviour
     void Start()
     {
         BtnViewAD.onClick.AddListener(delegate {
-            AdControll.I().RewardBasedVideoShow(new System.Action(() => Reward())); ;
+            AdControll.I().RewardBasedVideoShow(Reward);
             SoundManager.I().Play(SoundManager.Sound._ui_basic);
         });
 

@@ -168,8 +168,7 @@ public class Meteor : MonoBehaviour
                 float deg = Random.Range(DataManager.I().mDEnvironment["divisionMeteorDivisionMinAngle"], DataManager.I().mDEnvironment["divisionMeteorDivisionMaxAngle"]);
                 Quaternion rot = Quaternion.Euler(0f, 0f, 90f - deg);
 
-                Vector3 data = Vector3.down;
-                Vector3 direction = rot * data;
+                Vector3 direction = rot * Vector3.down;
                                 
                 rMeteor.moveDir = direction * DataManager.I().mDEnvironment["divisionMeteorDivisionSpeed"];
 
@@ -191,8 +190,7 @@ public class Meteor : MonoBehaviour
                 deg = Random.Range(DataManager.I().mDEnvironment["divisionMeteorDivisionMinAngle"], DataManager.I().mDEnvironment["divisionMeteorDivisionMaxAngle"]);
                 rot = Quaternion.Euler(0f, 0f, 90f - deg);
 
-                data = Vector3.down;
-                direction = rot * data;
+                direction = rot * Vector3.down;
 
                 rMeteor.moveDir = direction * DataManager.I().mDEnvironment["divisionMeteorDivisionSpeed"];
                 rMeteor.moveDir = new Vector3(-rMeteor.moveDir.x, -rMeteor.moveDir.y, 0f);

@@ -49,7 +49,7 @@ public class ReadyWin : MonoBehaviour {
 					UIManager.I ().mMainTopPanel.t_GoldValue.text = UserData.I ().gold.ToString ("N0");
 					int y = 0;
 					do {
-						y = Random.Range (1, 11);
+						y = Random.Range (1, (int)DAbilityInfo.TYPE._End);
 					} while(y == DataManager.I ().mDPlanetInfo [UserData.I ().nowPlanet].ability1ID || y == DataManager.I ().mDPlanetInfo [UserData.I ().nowPlanet].ability2ID);
 					UserData.I ().mBonusAbility = (DAbilityInfo.TYPE)y;
 					GetComponent<Animator> ().enabled = false;
@@ -98,7 +98,7 @@ public class ReadyWin : MonoBehaviour {
 		}
 
 		//스킬 초기화
-		if ((int)UserData.I ().mBonusAbility == 0) {
+		if (UserData.I ().mBonusAbility == DAbilityInfo.TYPE._None) {
 			i_Icon.transform.parent.gameObject.SetActive (false);
 			t_Skillname.text = DataManager.I ().mDStringTable ["STR_UI_DefaultRandomAbilityName"];
 			BtnBuySkill.gameObject.SetActive (true);

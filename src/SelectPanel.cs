@@ -117,7 +117,7 @@ public class SelectPanel : MonoBehaviour {
 		});
 
 		BtnUse.onClick.AddListener (() => {
-			if((int)UserData.I().mBonusAbility == 0){
+			if(UserData.I().mBonusAbility == DAbilityInfo.TYPE._None){
 				SetPlanet();
 			}else{
 				UIManager.I().mYesNoWin.Birth(DataManager.I().mDStringTable["STR_Msg_SelectAnotherPlanetWhenAddRandomAbility"], () => 
