@@ -17,7 +17,7 @@ public class InGameMsg : MonoBehaviour
     public float startY = 140;
     public float startTerm = -70;
 
-    public void Birth(TYPE mTYPE, DAbilityInfo.TYPE msg = DAbilityInfo.TYPE._None)
+    public void Birth(TYPE mTYPE, DAbilityInfo.TYPE ability = DAbilityInfo.TYPE._None)
     {
         string g = null;
         if (mTYPE == TYPE._HeartBreak)
@@ -30,7 +30,7 @@ public class InGameMsg : MonoBehaviour
         }
         else
         {
-            g = Util.StringTable("STR_Notice_ActionAbility", DataManager.I().mDStringTable[DataManager.I().mDAbilityInfo[msg].name]);
+            g = Util.StringTable("STR_Notice_ActionAbility", DataManager.I().mDStringTable[DataManager.I().mDAbilityInfo[ability].name]);
         }
         Birth(mTYPE, g);
     }

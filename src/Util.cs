@@ -70,9 +70,9 @@ public static class Util
         }
     }
 
-    public static string StringTable(string _string, params object[] args)
+    public static string StringTable(string stringID, params object[] args)
     {
-        string str = DataManager.I().mDStringTable[_string];
+        string str = DataManager.I().mDStringTable[stringID];
 
         string[] splitWords = { "{0}", "{1}", "{2}", "{3}", "{4}", "{5}", "{6}", "{7}", "{8}", "{9}"};
         // The args are inserted in the order the markers appear, not by the marker's number; for
