@@ -1,5 +1,5 @@
 /*
- * Issue 5: the ads (Zena2d, AdMob, Tapjoy), Play Games sign-in and leaderboard, Tapjoy's events
+ * The ads (Zena2d, AdMob, Tapjoy), Play Games sign-in and leaderboard, Tapjoy's events
  * and scene forwarding, and the ad SDK's guide screen, driven as the player does.
  */
 using System;

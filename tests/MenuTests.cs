@@ -1,5 +1,5 @@
 /*
- * The menus (issue 4): planet selection and purchase, use of a planet, the ready window's random
+ * The menus: planet selection and purchase, use of a planet, the ready window's random
  * bonus ability, skill explanation, options and language, the back key and quitting.
  */
 using System;

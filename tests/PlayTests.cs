@@ -1,5 +1,5 @@
 /*
- * Issue 3: start the app, play a game to its result. Each test drives the scene with the player's
+ * Start the app, play a game to its result. Each test drives the scene with the player's
  * commands and reads what the game shows and saves.
  */
 using System;
